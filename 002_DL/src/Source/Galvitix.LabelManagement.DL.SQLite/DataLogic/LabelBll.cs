@@ -451,7 +451,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                         date = time.ToString("yyyy");
                         break;
                     case "yyyymm":
-                        date = time.ToString("yyyy");
+                        date = time.ToString("yyyyMM");
                         break;
                     case "yyyymmdd":
                         date = time.ToString("yyyyMMdd");
