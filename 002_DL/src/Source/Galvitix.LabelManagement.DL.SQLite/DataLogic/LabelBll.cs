@@ -496,7 +496,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
 
 
                 Label labelReturn = new Label();
-                if ((originSequenceNoInt + oldNextNoInt + printQty - 1) > (Math.Pow(10, endIndex - startIndex + 2) - 1))
+                if ((originSequenceNoInt + oldNextNoInt + printQty - 1) > (Math.Pow(10, endIndex - startIndex + 1) - 1))
                 {
                     return labelReturn;
                 }
