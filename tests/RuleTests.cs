@@ -130,14 +130,16 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void RangePastTheDigitsRoomReturnsNoSequenceItem()
+        public void RangePastTheDigitsRoomOrUnknownLabelLeavesTheNextRequestItsRange()
         {
             LabelBll bll = new LabelBll();
             bll.AddLabel(NewLabel("S2", 2), "admin");
 
-            Assert.Equal(999, bll.GetLabelNextNo(NewLabel("S2", 2), 999).SequenceItem.EndNo);
-            Assert.Null(bll.GetLabelNextNo(NewLabel("S2", 2), 1).SequenceItem);
-            Assert.Equal(999L, Scalar("SELECT NextNo FROM LabelSequenceNo"));
+            Assert.Equal("找不到标签。", Assert.Throws<Exception>(() => bll.GetLabelNextNo(NewLabel("X9", 2), 1)).Message);
+            Assert.Equal(5, bll.GetLabelNextNo(NewLabel("S2", 2), 5).SequenceItem.EndNo);
+            Assert.Null(bll.GetLabelNextNo(NewLabel("S2", 2), 995).SequenceItem);
+            SequenceSpec range = bll.GetLabelNextNo(NewLabel("S2", 2), 994).SequenceItem;
+            Assert.Equal("6-999", range.StartNo + "-" + range.EndNo);
         }
 
         #endregion

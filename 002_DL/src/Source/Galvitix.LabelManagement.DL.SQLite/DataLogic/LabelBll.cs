@@ -474,6 +474,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                 Label labelTemp = labelList.FirstOrDefault();
                 if (labelTemp == null)
                 {
+                    trans.Rollback();
                     throw new Exception("找不到标签。");
                 }
                 startIndex = labelTemp.SequenceItem.StartIndex;
@@ -498,6 +499,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                 Label labelReturn = new Label();
                 if ((originSequenceNoInt + oldNextNoInt + printQty - 1) > (Math.Pow(10, endIndex - startIndex + 1) - 1))
                 {
+                    trans.Rollback();
                     return labelReturn;
                 }
 
