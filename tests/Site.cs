@@ -36,6 +36,9 @@ namespace Galvitix.LabelManagement.Tests
         protected SiteTest()
         {
             string output = AppDomain.CurrentDomain.BaseDirectory;
+            // 先让垃圾回收终结前面测试未释放的命令，关闭其SQLite句柄，再删除数据库文件
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             if (Directory.Exists(Root + "DataBase"))
             {
                 Directory.Delete(Root + "DataBase", true);
