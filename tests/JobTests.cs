@@ -50,14 +50,14 @@ namespace Galvitix.LabelManagement.Tests
         [Fact]
         public void J04_CreatesLabelWithAccessoryColumnsAndSequenceSpec()
         {
-            new LabelBll().AddLabel(NewLabel("L5", 5), "admin");
+            new LabelBll().AddLabel(NewLabel("L'5", 5), "admin");
 
-            Label label = new LabelBll().GetLabelByLabelCode("L5").Single();
-            Assert.Equal("标签L5", label.Name);
+            Label label = new LabelBll().GetLabelByLabelCode("L'5").Single();
+            Assert.Equal("标签L'5", label.Name);
             Assert.Equal("admin", label.EntryAccount);
             Assert.Equal(50.5m, label.LabelAccessoryItem.LabelWidth);
             Assert.Equal("A001", label.SequenceItem.OriginSequenceNo);
-            Assert.Equal(new[] { "SN", "PN" }, new GeneralSpecBll().GetGeneralSpecByLabelCode("L5").Select(c => c.Code));
+            Assert.Equal(new[] { "SN", "PN" }, new GeneralSpecBll().GetGeneralSpecByLabelCode("L'5").Select(c => c.Code));
         }
 
         [Fact]
@@ -66,65 +66,65 @@ namespace Galvitix.LabelManagement.Tests
             new CategoryBll().AddCategory(new Category { Name = "成品" });
             LabelBll bll = new LabelBll();
             bll.AddLabel(NewLabel("G1", 1), "admin");
-            bll.AddLabel(NewLabel("S2", 2), "admin");
+            bll.AddLabel(NewLabel("S'2", 2), "admin");
 
-            Assert.Equal(new[] { "G1", "S2" }, bll.GetLabelByCondition(0, "成品", null, null, null, null, null).Select(l => l.Code));
-            Assert.Equal(new[] { "S2" }, bll.GetSequenceLabelByCondition(null, "S", null, null, null, null).Select(l => l.Code));
+            Assert.Equal(new[] { "G1", "S'2" }, bll.GetLabelByCondition(0, "成品", null, null, null, null, null).Select(l => l.Code));
+            Assert.Equal(new[] { "S'2" }, bll.GetSequenceLabelByCondition(null, "S", null, null, null, null).Select(l => l.Code));
             Assert.Equal(new[] { "G1" }, bll.GetGeneralLabelByCondition(null, null, "G1", null, null, null).Select(l => l.Code));
             Assert.Equal("成品", bll.GetLabelByLabelCode("G1").Single().Category.Name);
-            Assert.Equal("S2.btw", bll.GetFileNameByLabelCode("S2"));
-            Assert.Equal("PET", new LabelAccessoryDal().GetLabelAccessoryByLabelCode("S2").Material);
+            Assert.Equal("S'2.btw", bll.GetFileNameByLabelCode("S'2"));
+            Assert.Equal("PET", new LabelAccessoryDal().GetLabelAccessoryByLabelCode("S'2").Material);
         }
 
         [Fact]
         public void J06_EditsLabelWithRemark()
         {
             LabelBll bll = new LabelBll();
-            bll.AddLabel(NewLabel("L3", 3), "admin");
-            Label label = NewLabel("L3", 3);
+            bll.AddLabel(NewLabel("L'3", 3), "admin");
+            Label label = NewLabel("L'3", 3);
             label.Name = "新名称";
             label.LabelAccessoryItem.Color = "红";
             label.ColumnList.RemoveAt(0);
             label.SequenceItem.OriginSequenceNo = "B100";
-            bll.EditLabelWithRemark(label, "editor", "改版");
+            bll.EditLabelWithRemark(label, "editor", "改'版");
 
-            Label edited = bll.GetLabelByLabelCode("L3").Single();
+            Label edited = bll.GetLabelByLabelCode("L'3").Single();
             Assert.Equal("新名称", edited.Name);
             Assert.Equal("红", edited.LabelAccessoryItem.Color);
             Assert.Equal("B100", edited.SequenceItem.OriginSequenceNo);
-            Assert.Equal(new[] { "PN" }, new GeneralSpecBll().GetGeneralSpecByLabelCode("L3").Select(c => c.Code));
-            LabelLog log = new LabelLogBll().GetLabelLogByConditions("L3").Single();
-            Assert.Equal("修改 改版 editor", log.Status + " " + log.Remark + " " + log.EntryAccount);
+            Assert.Equal(new[] { "PN" }, new GeneralSpecBll().GetGeneralSpecByLabelCode("L'3").Select(c => c.Code));
+            LabelLog log = new LabelLogBll().GetLabelLogByConditions("L'3").Single();
+            Assert.Equal("修改 改'版 editor", log.Status + " " + log.Remark + " " + log.EntryAccount);
         }
 
         [Fact]
         public void J07_SwitchesLabelOnAndOff()
         {
             LabelBll bll = new LabelBll();
-            bll.AddLabel(NewLabel("G1", 1), "admin");
-            bll.UpdateLabelState("G1", false);
+            bll.AddLabel(NewLabel("G'1", 1), "admin");
+            bll.UpdateLabelState("G'1", false);
             Assert.Empty(bll.GetLabelByCondition(1, null, null, null, null, null, null, "", null, true));
             Assert.Single(bll.GetLabelByCondition(1, null, null, null, null, null, null, "", null, false));
-            bll.UpdateLabelState("G1", true);
-            Assert.True(bll.GetLabelByLabelCode("G1").Single().Effectiveness);
+            bll.UpdateLabelState("G'1", true);
+            Assert.True(bll.GetLabelByLabelCode("G'1").Single().Effectiveness);
         }
 
         [Fact]
         public void J08_DeletesLabelItsRowsAndTemplateFile()
         {
             LabelBll bll = new LabelBll();
-            bll.AddLabel(NewLabel("L5", 5), "admin");
-            new LabelLogBll().AddLabelLog("L5", "新建", "admin", "新增");
-            new LabelBll().GetLabelNextNo(NewLabel("L5", 5), 2);
-            string file = Server.MapPath("~/LabelFile/L5.btw");
+            bll.AddLabel(NewLabel("L'5", 5), "admin");
+            new LabelLogBll().AddLabelLog("L'5", "新建", "admin", "新增");
+            new LabelBll().GetLabelNextNo(NewLabel("L'5", 5), 2);
+            string file = Server.MapPath("~/LabelFile/L'5.btw");
             File.WriteAllText(file, "btw");
 
-            Assert.True(bll.DeleteLabelByCode("L5"));
+            Assert.True(bll.DeleteLabelByCode("L'5"));
 
             Assert.False(File.Exists(file));
-            Assert.Empty(bll.GetLabelByLabelCode("L5"));
-            Assert.Empty(new LabelLogBll().GetLabelLogByConditions("L5"));
-            Assert.Empty(new GeneralSpecBll().GetGeneralSpecByLabelCode("L5"));
+            Assert.Empty(bll.GetLabelByLabelCode("L'5"));
+            Assert.Empty(new LabelLogBll().GetLabelLogByConditions("L'5"));
+            Assert.Empty(new GeneralSpecBll().GetGeneralSpecByLabelCode("L'5"));
             foreach (string table in new[] { "LabelAccessory", "SequenceSpec", "LabelSequenceNo" })
             {
                 Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM " + table));
@@ -135,52 +135,52 @@ namespace Galvitix.LabelManagement.Tests
         public void J09_TakesConsecutiveSerialRanges()
         {
             LabelBll bll = new LabelBll();
-            bll.AddLabel(NewLabel("S2", 2), "admin");
+            bll.AddLabel(NewLabel("S'2", 2), "admin");
 
-            SequenceSpec first = bll.GetLabelNextNo(NewLabel("S2", 2), 10).SequenceItem;
-            SequenceSpec second = bll.GetLabelNextNo(NewLabel("S2", 2), 5).SequenceItem;
+            SequenceSpec first = bll.GetLabelNextNo(NewLabel("S'2", 2), 10).SequenceItem;
+            SequenceSpec second = bll.GetLabelNextNo(NewLabel("S'2", 2), 5).SequenceItem;
 
             Assert.Equal("1-10 11-15", first.StartNo + "-" + first.EndNo + " " + second.StartNo + "-" + second.EndNo);
-            Assert.Equal("15", bll.GetLabelByLabelCode("S2").Single().SequenceItem.NextNo);
+            Assert.Equal("15", bll.GetLabelByLabelCode("S'2").Single().SequenceItem.NextNo);
         }
 
         [Fact]
         public void J10_WritesAndReadsLabelLog()
         {
-            new LabelBll().AddLabel(NewLabel("G1", 1), "admin");
+            new LabelBll().AddLabel(NewLabel("G'1", 1), "admin");
             LabelLogBll bll = new LabelLogBll();
-            bll.AddLabelLog("G1", "首次", "u1", "新增");
+            bll.AddLabelLog("G'1", "首'次", "u1", "新增");
             using (var conn = SQLiteHelper.GetConnection())
             {
                 conn.Open();
                 var trans = conn.BeginTransaction();
-                bll.AddLabelLog("G1", "再次", "u2", "修改", trans);
+                bll.AddLabelLog("G'1", "再次", "u2", "修改", trans);
                 trans.Commit();
             }
 
-            var logs = bll.GetLabelLogByConditions("G1");
-            Assert.Equal(new[] { "新增 首次 u1 标签G1", "修改 再次 u2 标签G1" }, logs.Select(l => l.Status + " " + l.Remark + " " + l.EntryAccount + " " + l.LabelName));
+            var logs = bll.GetLabelLogByConditions("G'1");
+            Assert.Equal(new[] { "新增 首'次 u1 标签G'1", "修改 再次 u2 标签G'1" }, logs.Select(l => l.Status + " " + l.Remark + " " + l.EntryAccount + " " + l.LabelName));
 
             using (var conn = SQLiteHelper.GetConnection())
             {
                 conn.Open();
                 var trans = conn.BeginTransaction();
-                bll.DeleteLabelLog("G1", trans);
+                bll.DeleteLabelLog("G'1", trans);
                 trans.Commit();
             }
-            Assert.Empty(bll.GetLabelLogByConditions("G1"));
+            Assert.Empty(bll.GetLabelLogByConditions("G'1"));
         }
 
         [Fact]
         public void J11_ReadsAndDeletesLabelColumns()
         {
-            new LabelBll().AddLabel(NewLabel("G1", 1), "admin");
+            new LabelBll().AddLabel(NewLabel("G'1", 1), "admin");
             GeneralSpecBll bll = new GeneralSpecBll();
-            var columns = bll.GetGeneralSpecByLabelCode("G1");
+            var columns = bll.GetGeneralSpecByLabelCode("G'1");
             Assert.Equal(new[] { "SN 序列号 0001", "PN 料号 A'1" }, columns.Select(c => c.Code + " " + c.Name + " " + c.DefaultValue));
 
             Assert.True(bll.DeleteGeneralSpec(columns[0]));
-            Assert.Equal(new[] { "PN" }, bll.GetGeneralSpecByLabelCode("G1").Select(c => c.Code));
+            Assert.Equal(new[] { "PN" }, bll.GetGeneralSpecByLabelCode("G'1").Select(c => c.Code));
         }
 
         [Fact]

@@ -178,6 +178,7 @@ namespace Galvitix.LabelManagement.Tests
             DateTime day = new DateTime(2020, 1, 1);
             Assert.Equal(new[] { "S2 u2 2" }, bll.GetPrintLogReportByConditions(day, day, null, null, null, null, null, "u1").Select(p => p.LabelCode + " " + p.EntryAccount + " " + p.Qty));
             Assert.Equal(new[] { "S2 B u1 4" }, bll.GetPrintLogReportByConditions(null, null, "B", "标签S", "S2", "u1", null, "u1").Select(p => p.LabelCode + " " + p.Category + " " + p.EntryAccount + " " + p.Qty));
+            Assert.Equal(new[] { "G1 u1 1" }, bll.GetPrintLogReportByConditions(null, null, null, null, null, null, "7", "u1").Select(p => p.LabelCode + " " + p.EntryAccount + " " + p.Qty));
         }
 
         #endregion

@@ -26,7 +26,9 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
 
             string storageProcedure = "cGeneralSpec";
             StorageProcedure procedure = SQLiteHelper.GetStorageProcedure(storageProcedure, tr.Connection, true);
-            string cmdStr = string.Format(procedure.CommandText, Code, ColumnString, account);
+            command.Parameters.AddWithValue("@LabelCode", Code);
+            command.Parameters.AddWithValue("@EntryAccount", account);
+            string cmdStr = string.Format(procedure.CommandText, ColumnString);
             command.CommandText = cmdStr;
             command.ExecuteNonQuery();
             return true;
@@ -63,7 +65,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
 
             string dStorageProcedure = "dAllGeneralSpec";
             StorageProcedure procedure = SQLiteHelper.GetStorageProcedure(dStorageProcedure, tr.Connection, true);
-            string cmdStr = string.Format(procedure.CommandText,Code,account);
+            command.Parameters.AddWithValue("@LabelCode", Code);
+            string cmdStr = procedure.CommandText;
             command.CommandText = cmdStr;
             command.ExecuteNonQuery();
             return true;
@@ -88,7 +91,9 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 SQLiteCommand command = cn.CreateCommand();
                 command.CommandType = CommandType.Text;
                 
-                string cmdStr = string.Format(procedure.CommandText, code, labelCode);
+                command.Parameters.AddWithValue("@Code", code);
+                command.Parameters.AddWithValue("@LabelCode", labelCode);
+                string cmdStr = procedure.CommandText;
                 command.CommandText = cmdStr;
                 command.ExecuteNonQuery();
                 return true;
@@ -126,7 +131,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 SQLiteCommand command = cn.CreateCommand();
                 command.CommandType = CommandType.Text;
 
-                string cmdStr = string.Format(procedure.CommandText, labelCode);
+                command.Parameters.AddWithValue("@LabelCode", labelCode);
+                string cmdStr = procedure.CommandText;
                 command.CommandText = cmdStr;
 
                 DataSet ds = new DataSet();

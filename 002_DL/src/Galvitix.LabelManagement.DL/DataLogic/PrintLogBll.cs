@@ -145,6 +145,10 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
             {
                 where += string.Format(" AND l.Code like '%{0}%'", EscapeSql(labelcode));
             }
+            if (!string.IsNullOrEmpty(departmentID))
+            {
+                where += DepartmentCondition(departmentID);
+            }
             if (!where.StartsWith("WHERE"))
             {
                 where = " WHERE 1=1 " + where;

@@ -16,7 +16,15 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             SQLiteCommand cmd = tr.Connection.CreateCommand();
             cmd.CommandType = System.Data.CommandType.Text;
 
-            string sql = string.Format(cLabelAccessory.CommandText, labelCode, item.LabelWidth, item.LabelHeight, item.Material, item.Color, item.CustomerNo, item.CustomerType, item.CustomerRemark);
+            cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+            cmd.Parameters.AddWithValue("@LabelWidth", item.LabelWidth);
+            cmd.Parameters.AddWithValue("@LabelHeight", item.LabelHeight);
+            cmd.Parameters.AddWithValue("@Material", item.Material);
+            cmd.Parameters.AddWithValue("@Color", item.Color);
+            cmd.Parameters.AddWithValue("@CustomerNo", item.CustomerNo);
+            cmd.Parameters.AddWithValue("@CustomerType", item.CustomerType);
+            cmd.Parameters.AddWithValue("@CustomerRemark", item.CustomerRemark);
+            string sql = cLabelAccessory.CommandText;
 
             cmd.CommandText = sql;
             cmd.ExecuteNonQuery();
@@ -30,7 +38,15 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             SQLiteCommand cmd = tr.Connection.CreateCommand();
             cmd.CommandType = System.Data.CommandType.Text;
 
-            string sql = string.Format(uLabelAccessory.CommandText, labelCode, item.LabelWidth, item.LabelHeight, item.Material, item.Color, item.CustomerNo, item.CustomerType, item.CustomerRemark);
+            cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+            cmd.Parameters.AddWithValue("@LabelWidth", item.LabelWidth);
+            cmd.Parameters.AddWithValue("@LabelHeight", item.LabelHeight);
+            cmd.Parameters.AddWithValue("@Material", item.Material);
+            cmd.Parameters.AddWithValue("@Color", item.Color);
+            cmd.Parameters.AddWithValue("@CustomerNo", item.CustomerNo);
+            cmd.Parameters.AddWithValue("@CustomerType", item.CustomerType);
+            cmd.Parameters.AddWithValue("@CustomerRemark", item.CustomerRemark);
+            string sql = uLabelAccessory.CommandText;
 
             cmd.CommandText = sql;
             cmd.ExecuteNonQuery();
@@ -44,7 +60,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             SQLiteCommand cmd = tr.Connection.CreateCommand();
             cmd.CommandType = System.Data.CommandType.Text;
 
-            string sql = string.Format(dLabelAccessory.CommandText, labelCode);
+            cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+            string sql = dLabelAccessory.CommandText;
 
             cmd.CommandText = sql;
             cmd.ExecuteNonQuery();
@@ -64,7 +81,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 SQLiteCommand cmd = conn.CreateCommand();
                 cmd.CommandType = System.Data.CommandType.Text;
 
-                string sql = string.Format(rLabelAccessoryByLabelCode.CommandText, labelCode);
+                cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+                string sql = rLabelAccessoryByLabelCode.CommandText;
                 cmd.CommandText = sql;
 
                 DataSet ds = new DataSet();

@@ -22,7 +22,16 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "cLabel";
             StorageProcedure cLabel = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string sql = string.Format(cLabel.CommandText, item.Category.Id, item.Code, item.Name, item.LabelTypeID, account, item.DefaultPrinter, item.DepartmentID, Utility.GetOracleNumberByBool(item.Effectiveness, 1), item.FileName);
+            cmd.Parameters.AddWithValue("@CategoryID", item.Category.Id);
+            cmd.Parameters.AddWithValue("@Code", item.Code);
+            cmd.Parameters.AddWithValue("@Name", item.Name);
+            cmd.Parameters.AddWithValue("@LabelTypeID", item.LabelTypeID);
+            cmd.Parameters.AddWithValue("@EntryAccount", account);
+            cmd.Parameters.AddWithValue("@DefaultPrinter", item.DefaultPrinter);
+            cmd.Parameters.AddWithValue("@DepartmentID", item.DepartmentID);
+            cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(item.Effectiveness, 1));
+            cmd.Parameters.AddWithValue("@FileName", item.FileName);
+            string sql = cLabel.CommandText;
             cmd.CommandText = sql;
             cmd.ExecuteNonQuery();
         }
@@ -40,7 +49,15 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "uLabelByLabelCode";
             StorageProcedure uLabel = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string sql = string.Format(uLabel.CommandText, item.Category.Id, item.Code, item.Name, item.LabelTypeID, account, item.DefaultPrinter, item.DepartmentID, Utility.GetOracleNumberByBool(item.Effectiveness, 1), item.FileName);
+            cmd.Parameters.AddWithValue("@CategoryID", item.Category.Id);
+            cmd.Parameters.AddWithValue("@Code", item.Code);
+            cmd.Parameters.AddWithValue("@Name", item.Name);
+            cmd.Parameters.AddWithValue("@LabelTypeID", item.LabelTypeID);
+            cmd.Parameters.AddWithValue("@DefaultPrinter", item.DefaultPrinter);
+            cmd.Parameters.AddWithValue("@DepartmentID", item.DepartmentID);
+            cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(item.Effectiveness, 1));
+            cmd.Parameters.AddWithValue("@FileName", item.FileName);
+            string sql = uLabel.CommandText;
             cmd.CommandText = sql;
             cmd.ExecuteNonQuery();
 
@@ -248,7 +265,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 SQLiteCommand cmd = conn.CreateCommand();
                 cmd.CommandType = System.Data.CommandType.Text;
 
-                string sql = string.Format(dLabelByLabelCode.CommandText, code);
+                cmd.Parameters.AddWithValue("@Code", code);
+                string sql = dLabelByLabelCode.CommandText;
                 cmd.CommandText = sql;
 
                 cmd.ExecuteNonQuery();
@@ -274,7 +292,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "dLabelByLabelCode";
             StorageProcedure dLabelByLabelCode = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string sql = string.Format(dLabelByLabelCode.CommandText, code);
+            cmd.Parameters.AddWithValue("@Code", code);
+            string sql = dLabelByLabelCode.CommandText;
             cmd.CommandText = sql;
 
             cmd.ExecuteNonQuery();
@@ -301,7 +320,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 SQLiteCommand cmd = conn.CreateCommand();
                 cmd.CommandType = System.Data.CommandType.Text;
 
-                string sql = string.Format(rLabelTempletByLabelCode.CommandText, labelCode);
+                cmd.Parameters.AddWithValue("@Code", labelCode);
+                string sql = rLabelTempletByLabelCode.CommandText;
                 cmd.CommandText = sql;
 
                 DataSet ds = new DataSet();
@@ -338,7 +358,9 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "rLabelNextNo";
             StorageProcedure rLabelNextNo = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string sql = string.Format(rLabelNextNo.CommandText, labelCode, date);
+            cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+            cmd.Parameters.AddWithValue("@Date", date);
+            string sql = rLabelNextNo.CommandText;
             cmd.CommandText = sql;
 
             DataSet ds = new DataSet();
@@ -368,7 +390,10 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "cLabelNextNo";
             StorageProcedure cLabelNextNo = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string sql = string.Format(cLabelNextNo.CommandText, newNextNo.LabelCode, newNextNo.Date, newNextNo.NextNo);
+            cmd.Parameters.AddWithValue("@LabelCode", newNextNo.LabelCode);
+            cmd.Parameters.AddWithValue("@Date", newNextNo.Date);
+            cmd.Parameters.AddWithValue("@NextNo", newNextNo.NextNo);
+            string sql = cLabelNextNo.CommandText;
             cmd.CommandText = sql;
 
             cmd.ExecuteNonQuery();
@@ -381,7 +406,10 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "uLabelNextNo";
             StorageProcedure uLabelNextNo = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string sql = string.Format(uLabelNextNo.CommandText, newNextNo.LabelCode, newNextNo.Date, newNextNo.NextNo);
+            cmd.Parameters.AddWithValue("@LabelCode", newNextNo.LabelCode);
+            cmd.Parameters.AddWithValue("@Date", newNextNo.Date);
+            cmd.Parameters.AddWithValue("@NextNo", newNextNo.NextNo);
+            string sql = uLabelNextNo.CommandText;
             cmd.CommandText = sql;
 
             cmd.ExecuteNonQuery();
@@ -406,7 +434,9 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 SQLiteCommand cmd = conn.CreateCommand();
                 cmd.CommandType = System.Data.CommandType.Text;
 
-                string sql = string.Format(uLabelState.CommandText, labelCode, Utility.GetOracleNumberByBool(effectiveness, 1));
+                cmd.Parameters.AddWithValue("@Code", labelCode);
+                cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(effectiveness, 1));
+                string sql = uLabelState.CommandText;
                 cmd.CommandText = sql;
 
                 cmd.ExecuteNonQuery();

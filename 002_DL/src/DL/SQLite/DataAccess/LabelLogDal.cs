@@ -27,7 +27,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 SQLiteCommand cmd = conn.CreateCommand();
                 cmd.CommandType = System.Data.CommandType.Text;
 
-                string sql = string.Format(rLabelLogByLabelCode.CommandText, labelCode);
+                cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+                string sql = rLabelLogByLabelCode.CommandText;
                 cmd.CommandText = sql;
 
                 DataSet ds = new DataSet();
@@ -79,7 +80,11 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 SQLiteCommand cmd = conn.CreateCommand();
                 cmd.CommandType = System.Data.CommandType.Text;
 
-                string sql = string.Format(cLabelLog.CommandText, item.LabelCode, item.Remark, item.EntryAccount, item.Status);
+                cmd.Parameters.AddWithValue("@LabelCode", item.LabelCode);
+                cmd.Parameters.AddWithValue("@Remark", item.Remark);
+                cmd.Parameters.AddWithValue("@EntryAccount", item.EntryAccount);
+                cmd.Parameters.AddWithValue("@Status", item.Status);
+                string sql = cLabelLog.CommandText;
                 cmd.CommandText = sql;
 
                 cmd.ExecuteNonQuery();
@@ -104,7 +109,11 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "cLabelLog";
             StorageProcedure cLabelLog = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string sql = string.Format(cLabelLog.CommandText, item.LabelCode, item.Remark, item.EntryAccount, item.Status);
+            cmd.Parameters.AddWithValue("@LabelCode", item.LabelCode);
+            cmd.Parameters.AddWithValue("@Remark", item.Remark);
+            cmd.Parameters.AddWithValue("@EntryAccount", item.EntryAccount);
+            cmd.Parameters.AddWithValue("@Status", item.Status);
+            string sql = cLabelLog.CommandText;
             cmd.CommandText = sql;
 
             cmd.ExecuteNonQuery();
@@ -117,7 +126,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "dLabelLog";
             StorageProcedure dLabelLog = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string sql = string.Format(dLabelLog.CommandText, labelCode);
+            cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+            string sql = dLabelLog.CommandText;
             cmd.CommandText = sql;
 
             cmd.ExecuteNonQuery();
