@@ -108,9 +108,9 @@ namespace Galvitix.LabelManagement.DL.SQLite.Base
             var tempPath = SQLiteStaticInfo.Server.MapPath("~/").TrimEnd('\\');
             DirectoryInfo dir = Directory.GetParent(tempPath);
             var path = Path.Combine(dir.FullName, configuration.SQLiteDataBasePath);
-            var dababasePath = Path.Combine(path, configuration.SQLiteAttachDataBaseFileName);
+            var databasePath = Path.Combine(path, configuration.SQLiteAttachDataBaseFileName);
 
-            AttachDatabase(cmd, dababasePath, storageProcedure.AttachDataBaseName);
+            AttachDatabase(cmd, databasePath, storageProcedure.AttachDataBaseName);
          }
          return storageProcedure;
       }

@@ -148,11 +148,11 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
 
                         item.Name = row["Name"].ToString();
                         item.Code = row["Code"].ToString();
-                        object defaut = row["DefaultValue"];
-                        if (defaut == System.DBNull.Value)
+                        object defaultValue = row["DefaultValue"];
+                        if (defaultValue == System.DBNull.Value)
                             item.DefaultValue = null;
                         else
-                            item.DefaultValue = defaut.ToString();
+                            item.DefaultValue = defaultValue.ToString();
 
                         item.LabelCode = labelCode;
 

@@ -240,15 +240,15 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
         {
             List<Label> labelList = new List<Label>();
             LabelDal labelDal = new LabelDal();
-            //Conntion
-            string strConn = String.Empty;
+            //Condition
+            string strCondition = String.Empty;
             if (!String.IsNullOrEmpty(code))
             {
-                strConn += " l.Code='" + EscapeSqlValue(code) + "'";
+                strCondition += " l.Code='" + EscapeSqlValue(code) + "'";
             }
 
-            labelList.AddRange(labelDal.GetGeneralLabelByCondition(strConn, ""));
-            labelList.AddRange(labelDal.GetSequenceLabelByCondition(strConn, ""));
+            labelList.AddRange(labelDal.GetGeneralLabelByCondition(strCondition, ""));
+            labelList.AddRange(labelDal.GetSequenceLabelByCondition(strCondition, ""));
             return labelList;
         }
 
@@ -266,39 +266,39 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                 DateTime? endTime, string account,string loginAccount = "", string departmentID = null,bool? Effectiveness = null)
         {
             LabelDal labelDal = new LabelDal();
-            //Conntion
-            string strConn = " l.LabelTypeID=1 ";
+            //Condition
+            string strCondition = " l.LabelTypeID=1 ";
             if (!String.IsNullOrEmpty(category))
             {
-                strConn += " and c.Name='" + EscapeSqlValue(category) + "'";
+                strCondition += " and c.Name='" + EscapeSqlValue(category) + "'";
             }
             if (!String.IsNullOrEmpty(name))
             {
-                strConn += " and l.Name like '%" + EscapeSqlValue(name) + "%'";
+                strCondition += " and l.Name like '%" + EscapeSqlValue(name) + "%'";
             }
 
             if (startTime != null || endTime != null)
             {
-                strConn += Utility.GetConditionByDateFromToInSQLite(" AND", "l.EntryTime", startTime, endTime);
+                strCondition += Utility.GetConditionByDateFromToInSQLite(" AND", "l.EntryTime", startTime, endTime);
             }
             if (!String.IsNullOrEmpty(account))
             {
-                strConn += " AND l.EntryAccount like '%" + EscapeSqlValue(account) + "%'";
+                strCondition += " AND l.EntryAccount like '%" + EscapeSqlValue(account) + "%'";
             }
             if (!String.IsNullOrEmpty(code))
             {
-                strConn += " and l.Code like '%" + EscapeSqlValue(code) + "%'";
+                strCondition += " and l.Code like '%" + EscapeSqlValue(code) + "%'";
             }
             if (!String.IsNullOrEmpty(departmentID))
             {
-                strConn += " and d.ID=" + ToSqlNumber(departmentID);
+                strCondition += " and d.ID=" + ToSqlNumber(departmentID);
             }
 
             if (Effectiveness != null)
             {
-                strConn += " and l.Effectiveness=" + Utility.GetOracleNumberByBool(Effectiveness.Value, 1);
+                strCondition += " and l.Effectiveness=" + Utility.GetOracleNumberByBool(Effectiveness.Value, 1);
             }
-            return labelDal.GetGeneralLabelByCondition(strConn, loginAccount);
+            return labelDal.GetGeneralLabelByCondition(strCondition, loginAccount);
         }
 
         /// <summary>
@@ -315,40 +315,40 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                 DateTime? endTime, string account, string loginAccount = "", string departmentID = null, bool? Effectiveness = null)
         {
             LabelDal labelDal = new LabelDal();
-            //Conntion
-            string strConn = " (l.LabelTypeID=3 or l.LabelTypeID=2 or l.LabelTypeID=5) ";
+            //Condition
+            string strCondition = " (l.LabelTypeID=3 or l.LabelTypeID=2 or l.LabelTypeID=5) ";
             if (!String.IsNullOrEmpty(category))
             {
-                strConn += " and c.Name='" + EscapeSqlValue(category) + "'";
+                strCondition += " and c.Name='" + EscapeSqlValue(category) + "'";
             }
             if (!String.IsNullOrEmpty(name))
             {
-                strConn += " and l.Name like '%" + EscapeSqlValue(name) + "%'";
+                strCondition += " and l.Name like '%" + EscapeSqlValue(name) + "%'";
             }
 
             if (startTime != null || endTime != null)
             {
-                strConn += Utility.GetConditionByDateFromToInSQLite(" AND", "l.EntryTime", startTime, endTime);
+                strCondition += Utility.GetConditionByDateFromToInSQLite(" AND", "l.EntryTime", startTime, endTime);
             }
             if (!String.IsNullOrEmpty(account))
             {
-                strConn += " AND l.EntryAccount like '%" + EscapeSqlValue(account) + "%'";
+                strCondition += " AND l.EntryAccount like '%" + EscapeSqlValue(account) + "%'";
             }
             if (!String.IsNullOrEmpty(code))
             {
-                strConn += " and l.Code like '%" + EscapeSqlValue(code) + "%'";
+                strCondition += " and l.Code like '%" + EscapeSqlValue(code) + "%'";
             }
             if (!String.IsNullOrEmpty(departmentID))
             {
-                strConn += " and d.ID=" + ToSqlNumber(departmentID);
+                strCondition += " and d.ID=" + ToSqlNumber(departmentID);
             }
 
             if (Effectiveness != null)
             {
-                strConn += " and l.Effectiveness=" + Utility.GetOracleNumberByBool(Effectiveness.Value, 1);
+                strCondition += " and l.Effectiveness=" + Utility.GetOracleNumberByBool(Effectiveness.Value, 1);
             }
 
-            return labelDal.GetSequenceLabelByCondition(strConn, loginAccount);
+            return labelDal.GetSequenceLabelByCondition(strCondition, loginAccount);
         }
 
         /// <summary>
