@@ -24,8 +24,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.Base
             {
                 var tempPath = Server.MapPath("~/").TrimEnd('\\');
                 DirectoryInfo dir = Directory.GetParent(tempPath);
-                var backupFilePath = Path.Combine(dir.FullName, @"DataBase\Backup");
-                return backupFilePath;
+                return Path.Combine(dir.FullName, @"DataBase\Backup");
             }
         }
 
@@ -36,8 +35,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.Base
         {
             get
             {
-                var backupFileName = Path.Combine(BackupPath, "backup.xml");
-                return backupFileName;
+                return Path.Combine(BackupPath, "backup.xml");
             }
         }
 
@@ -48,8 +46,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.Base
         {
             get
             {
-                var RestoreLogFileName = Path.Combine(BackupPath, "log.txt");
-                return RestoreLogFileName;
+                return Path.Combine(BackupPath, "log.txt");
             }
         }
 

@@ -31,10 +31,9 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 }
                 string backupFilename = System.IO.Path.Combine(SQLiteStaticInfo.BackupPath, backupFile);
 
-                SQLiteConnection dsetCon = new SQLiteConnection("Data Source=" + backupFilename);
-                destCon = dsetCon;
-                dsetCon.Open();
-                sourceCon.BackupDatabase(dsetCon, "main", "main", -1, null, 2000);
+                destCon = new SQLiteConnection("Data Source=" + backupFilename);
+                destCon.Open();
+                sourceCon.BackupDatabase(destCon, "main", "main", -1, null, 2000);
 
                 //在备份文件XML文件中插入一条记录,备份文件XML也必须序列化
                 SQLiteDataBaseBackup item=GetDataBaseBackupList();

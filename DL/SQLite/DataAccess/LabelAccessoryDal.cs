@@ -24,9 +24,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             cmd.Parameters.AddWithValue("@CustomerNo", item.CustomerNo);
             cmd.Parameters.AddWithValue("@CustomerType", item.CustomerType);
             cmd.Parameters.AddWithValue("@CustomerRemark", item.CustomerRemark);
-            string sql = cLabelAccessory.CommandText;
 
-            cmd.CommandText = sql;
+            cmd.CommandText = cLabelAccessory.CommandText;
             cmd.ExecuteNonQuery();
         }
 
@@ -46,9 +45,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             cmd.Parameters.AddWithValue("@CustomerNo", item.CustomerNo);
             cmd.Parameters.AddWithValue("@CustomerType", item.CustomerType);
             cmd.Parameters.AddWithValue("@CustomerRemark", item.CustomerRemark);
-            string sql = uLabelAccessory.CommandText;
 
-            cmd.CommandText = sql;
+            cmd.CommandText = uLabelAccessory.CommandText;
             cmd.ExecuteNonQuery();
         }
 
@@ -61,9 +59,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             cmd.CommandType = System.Data.CommandType.Text;
 
             cmd.Parameters.AddWithValue("@LabelCode", labelCode);
-            string sql = dLabelAccessory.CommandText;
 
-            cmd.CommandText = sql;
+            cmd.CommandText = dLabelAccessory.CommandText;
             cmd.ExecuteNonQuery();
         }
 
@@ -82,8 +79,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 cmd.CommandType = System.Data.CommandType.Text;
 
                 cmd.Parameters.AddWithValue("@LabelCode", labelCode);
-                string sql = rLabelAccessoryByLabelCode.CommandText;
-                cmd.CommandText = sql;
+                cmd.CommandText = rLabelAccessoryByLabelCode.CommandText;
 
                 DataSet ds = new DataSet();
                 SQLiteDataAdapter sda = new SQLiteDataAdapter(cmd);

@@ -31,8 +31,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             cmd.Parameters.AddWithValue("@DepartmentID", item.DepartmentID);
             cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(item.Effectiveness, 1));
             cmd.Parameters.AddWithValue("@FileName", item.FileName);
-            string sql = cLabel.CommandText;
-            cmd.CommandText = sql;
+            cmd.CommandText = cLabel.CommandText;
             cmd.ExecuteNonQuery();
         }
 
@@ -57,8 +56,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             cmd.Parameters.AddWithValue("@DepartmentID", item.DepartmentID);
             cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(item.Effectiveness, 1));
             cmd.Parameters.AddWithValue("@FileName", item.FileName);
-            string sql = uLabel.CommandText;
-            cmd.CommandText = sql;
+            cmd.CommandText = uLabel.CommandText;
             cmd.ExecuteNonQuery();
 
             ret = true;
@@ -266,8 +264,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 cmd.CommandType = System.Data.CommandType.Text;
 
                 cmd.Parameters.AddWithValue("@Code", code);
-                string sql = dLabelByLabelCode.CommandText;
-                cmd.CommandText = sql;
+                cmd.CommandText = dLabelByLabelCode.CommandText;
 
                 cmd.ExecuteNonQuery();
                 return true;
@@ -293,8 +290,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             StorageProcedure dLabelByLabelCode = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
             cmd.Parameters.AddWithValue("@Code", code);
-            string sql = dLabelByLabelCode.CommandText;
-            cmd.CommandText = sql;
+            cmd.CommandText = dLabelByLabelCode.CommandText;
 
             cmd.ExecuteNonQuery();
         }
@@ -321,8 +317,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 cmd.CommandType = System.Data.CommandType.Text;
 
                 cmd.Parameters.AddWithValue("@Code", labelCode);
-                string sql = rLabelTempletByLabelCode.CommandText;
-                cmd.CommandText = sql;
+                cmd.CommandText = rLabelTempletByLabelCode.CommandText;
 
                 DataSet ds = new DataSet();
                 SQLiteDataAdapter sda = new SQLiteDataAdapter(cmd);
@@ -360,8 +355,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
 
             cmd.Parameters.AddWithValue("@LabelCode", labelCode);
             cmd.Parameters.AddWithValue("@Date", date);
-            string sql = rLabelNextNo.CommandText;
-            cmd.CommandText = sql;
+            cmd.CommandText = rLabelNextNo.CommandText;
 
             DataSet ds = new DataSet();
             SQLiteDataAdapter sda = new SQLiteDataAdapter(cmd);
@@ -393,8 +387,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             cmd.Parameters.AddWithValue("@LabelCode", newNextNo.LabelCode);
             cmd.Parameters.AddWithValue("@Date", newNextNo.Date);
             cmd.Parameters.AddWithValue("@NextNo", newNextNo.NextNo);
-            string sql = cLabelNextNo.CommandText;
-            cmd.CommandText = sql;
+            cmd.CommandText = cLabelNextNo.CommandText;
 
             cmd.ExecuteNonQuery();
         }
@@ -409,8 +402,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             cmd.Parameters.AddWithValue("@LabelCode", newNextNo.LabelCode);
             cmd.Parameters.AddWithValue("@Date", newNextNo.Date);
             cmd.Parameters.AddWithValue("@NextNo", newNextNo.NextNo);
-            string sql = uLabelNextNo.CommandText;
-            cmd.CommandText = sql;
+            cmd.CommandText = uLabelNextNo.CommandText;
 
             cmd.ExecuteNonQuery();
         }
@@ -436,8 +428,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
 
                 cmd.Parameters.AddWithValue("@Code", labelCode);
                 cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(effectiveness, 1));
-                string sql = uLabelState.CommandText;
-                cmd.CommandText = sql;
+                cmd.CommandText = uLabelState.CommandText;
 
                 cmd.ExecuteNonQuery();
 

@@ -28,8 +28,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 cmd.CommandType = System.Data.CommandType.Text;
 
                 cmd.Parameters.AddWithValue("@LabelCode", labelCode);
-                string sql = rLabelLogByLabelCode.CommandText;
-                cmd.CommandText = sql;
+                cmd.CommandText = rLabelLogByLabelCode.CommandText;
 
                 DataSet ds = new DataSet();
                 SQLiteDataAdapter sda = new SQLiteDataAdapter(cmd);
@@ -84,8 +83,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 cmd.Parameters.AddWithValue("@Remark", item.Remark);
                 cmd.Parameters.AddWithValue("@EntryAccount", item.EntryAccount);
                 cmd.Parameters.AddWithValue("@Status", item.Status);
-                string sql = cLabelLog.CommandText;
-                cmd.CommandText = sql;
+                cmd.CommandText = cLabelLog.CommandText;
 
                 cmd.ExecuteNonQuery();
             }
@@ -113,8 +111,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             cmd.Parameters.AddWithValue("@Remark", item.Remark);
             cmd.Parameters.AddWithValue("@EntryAccount", item.EntryAccount);
             cmd.Parameters.AddWithValue("@Status", item.Status);
-            string sql = cLabelLog.CommandText;
-            cmd.CommandText = sql;
+            cmd.CommandText = cLabelLog.CommandText;
 
             cmd.ExecuteNonQuery();
         }
@@ -127,8 +124,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             StorageProcedure dLabelLog = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
             cmd.Parameters.AddWithValue("@LabelCode", labelCode);
-            string sql = dLabelLog.CommandText;
-            cmd.CommandText = sql;
+            cmd.CommandText = dLabelLog.CommandText;
 
             cmd.ExecuteNonQuery();
         }

@@ -24,8 +24,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 List<SysLabelType> listResult = new List<SysLabelType>();
                 SQLiteCommand command = connection.CreateCommand();
                 command.CommandType = CommandType.Text;
-                string sql = storageProcedure.CommandText;
-                command.CommandText = sql;
+                command.CommandText = storageProcedure.CommandText;
                 DataSet ds = new DataSet();
                 SQLiteDataAdapter da = new SQLiteDataAdapter(command);
                 da.Fill(ds);
