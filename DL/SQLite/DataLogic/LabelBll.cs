@@ -40,7 +40,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                 labelAccessoryDal.InsertLabelAccessory(label.Code, label.LabelAccessoryItem, trans);
                 
                 //一般格式标签
-                if (label.LabelTypeID == 1)
+                if (label.LabelTypeID == (int)SysLabelTypeEnum.GeneralLabel)
                 {
                     GeneralSpecDal generalSpecDal = new GeneralSpecDal();
 
@@ -50,13 +50,13 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                     bResult = generalSpecDal.AddGeneralSpec(label.Code, strColumns, trans, account);
                 }
                 //序列号格式标签
-                else if (label.LabelTypeID == 2)
+                else if (label.LabelTypeID == (int)SysLabelTypeEnum.SequenceLabel)
                 {
                     SequenceSpecDal sequenceSpecDal = new SequenceSpecDal();
                     bResult = sequenceSpecDal.AddSequenceSpec(label.Code, label.SequenceItem, trans, account);
                 }
                 //一般格式标签+序列号格式标签
-                else if ((label.LabelTypeID == 3) || (label.LabelTypeID == 5))
+                else if ((label.LabelTypeID == 3) || (label.LabelTypeID == (int)SysLabelTypeEnum.SequenceExtendedLabel))
                 {
                     #region 一般格式标签
 
@@ -119,7 +119,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                 labelAccessoryDal.UpdateLabelAccessory(label.Code, label.LabelAccessoryItem, trans);
 
                 //一般格式标签
-                if (label.LabelTypeID == 1)
+                if (label.LabelTypeID == (int)SysLabelTypeEnum.GeneralLabel)
                 {
                     #region 一般模板项
 
@@ -137,7 +137,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
 
                     #endregion
                 }
-                else if (label.LabelTypeID == 2)
+                else if (label.LabelTypeID == (int)SysLabelTypeEnum.SequenceLabel)
                 {
                     #region 序列号格式项
 
@@ -146,7 +146,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
 
                     #endregion
                 }
-                else if (label.LabelTypeID == 3 || label.LabelTypeID == 5)
+                else if (label.LabelTypeID == 3 || label.LabelTypeID == (int)SysLabelTypeEnum.SequenceExtendedLabel)
                 {
                     #region 一般模板项
 
@@ -217,12 +217,12 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                 //添加序列格式标签符合条件的结果
                 labelList.AddRange(GetSequenceLabelByCondition(category, code, name, startTime, endTime, account, loginAccount, departmentID, Effectiveness));      
             }
-            else if (labelTypeID == 1)
+            else if (labelTypeID == (int)SysLabelTypeEnum.GeneralLabel)
             {
                 //添加一般格式标签符合条件的结果
                 labelList.AddRange(GetGeneralLabelByCondition(category, code, name, startTime, endTime, account, loginAccount, departmentID, Effectiveness));  
             }
-            else if (labelTypeID == 2 || labelTypeID == 3 || labelTypeID == 5)
+            else if (labelTypeID == (int)SysLabelTypeEnum.SequenceLabel || labelTypeID == 3 || labelTypeID == (int)SysLabelTypeEnum.SequenceExtendedLabel)
             {
                 //添加序列格式标签符合条件的结果
                 labelList.AddRange(GetSequenceLabelByCondition(category, code, name, startTime, endTime, account, loginAccount, departmentID, Effectiveness));      
