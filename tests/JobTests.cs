@@ -12,12 +12,12 @@ using Xunit;
 namespace Galvitix.LabelManagement.Tests
 {
     /// <summary>
-    /// 每个作业（../shared/JOBS.md 的J1-J14）一个测试，按网站应用的调用方式。
+    /// 数据层提供的每项作业一个测试，按网站应用的调用方式。
     /// </summary>
     public class JobTests : SiteTest
     {
         [Fact]
-        public void J01_StartReadsWebConfigAndCreatesLabelFileFolder()
+        public void StartReadsWebConfigAndCreatesLabelFileFolder()
         {
             Assert.Equal("LabelFile/", SQLHelper.FilePath);
             Assert.Equal("0", SQLHelper.UseShareFilePath);
@@ -27,14 +27,14 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J02_ListsSeededLabelTypes()
+        public void ListsSeededLabelTypes()
         {
             var types = new SysLabelTypeMtrBll().GetSysLabelType();
             Assert.Equal(new[] { "1 普通标签", "2 序列标签", "5 序列扩展标签" }, types.Select(t => t.Id + " " + t.Name));
         }
 
         [Fact]
-        public void J03_ManagesCategories()
+        public void ManagesCategories()
         {
             CategoryBll bll = new CategoryBll();
             bll.AddCategory(new Category { Name = "成品" });
@@ -48,7 +48,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J04_CreatesLabelWithAccessoryColumnsAndSequenceSpec()
+        public void CreatesLabelWithAccessoryColumnsAndSequenceSpec()
         {
             new LabelBll().AddLabel(NewLabel("L'5", 5), "admin");
 
@@ -61,7 +61,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J05_FindsLabels()
+        public void FindsLabels()
         {
             new CategoryBll().AddCategory(new Category { Name = "成品" });
             LabelBll bll = new LabelBll();
@@ -77,7 +77,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J06_EditsLabelWithRemark()
+        public void EditsLabelWithRemark()
         {
             LabelBll bll = new LabelBll();
             bll.AddLabel(NewLabel("L'3", 3), "admin");
@@ -98,7 +98,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J07_SwitchesLabelOnAndOff()
+        public void SwitchesLabelOnAndOff()
         {
             LabelBll bll = new LabelBll();
             bll.AddLabel(NewLabel("G'1", 1), "admin");
@@ -110,7 +110,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J08_DeletesLabelItsRowsAndTemplateFile()
+        public void DeletesLabelItsRowsAndTemplateFile()
         {
             LabelBll bll = new LabelBll();
             bll.AddLabel(NewLabel("L'5", 5), "admin");
@@ -132,7 +132,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J09_TakesConsecutiveSerialRanges()
+        public void TakesConsecutiveSerialRanges()
         {
             LabelBll bll = new LabelBll();
             bll.AddLabel(NewLabel("S'2", 2), "admin");
@@ -145,7 +145,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J10_WritesAndReadsLabelLog()
+        public void WritesAndReadsLabelLog()
         {
             new LabelBll().AddLabel(NewLabel("G'1", 1), "admin");
             LabelLogBll bll = new LabelLogBll();
@@ -172,7 +172,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J11_ReadsAndDeletesLabelColumns()
+        public void ReadsAndDeletesLabelColumns()
         {
             new LabelBll().AddLabel(NewLabel("G'1", 1), "admin");
             GeneralSpecBll bll = new GeneralSpecBll();
@@ -184,7 +184,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J12_RecordsAndReportsPrinting()
+        public void RecordsAndReportsPrinting()
         {
             new CategoryBll().AddCategory(new Category { Name = "成品" });
             new LabelBll().AddLabel(NewLabel("G1", 1), "admin");
@@ -206,7 +206,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J13_BacksUpAndRestoresDatabase()
+        public void BacksUpAndRestoresDatabase()
         {
             BackupBll bll = new BackupBll();
             new CategoryBll().AddCategory(new Category { Name = "备份前" });
@@ -223,7 +223,7 @@ namespace Galvitix.LabelManagement.Tests
         }
 
         [Fact]
-        public void J14_RunsSqlScript()
+        public void RunsSqlScript()
         {
             string script = "CREATE TABLE Code_Table (Code TEXT);"
                 + new[] { "X'1", "X2" }.ToStringListColumnString("Code_Table")
