@@ -12,8 +12,8 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
         /// <returns></returns>
         public List<Category> GetCategory()
         {
-            CategoryDal categoryDa = new CategoryDal();
-            return categoryDa.GetCategory();
+            CategoryDal categoryDal = new CategoryDal();
+            return categoryDal.GetCategory();
         }
         
         /// <summary>

@@ -31,9 +31,9 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataLogic
                 conn.Open();
                 trans = conn.BeginTransaction();
 
-                LabelDal aLabelDal = new LabelDal();
+                LabelDal labelDal = new LabelDal();
                 //添加标签
-                aLabelDal.AddLabel(label, trans, account);
+                labelDal.AddLabel(label, trans, account);
 
                 //添加标签配件
                 LabelAccessoryDal labelAccessoryDal = new LabelAccessoryDal();
