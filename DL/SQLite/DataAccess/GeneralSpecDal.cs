@@ -66,8 +66,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string dStorageProcedure = "dAllGeneralSpec";
             StorageProcedure procedure = SQLiteHelper.GetStorageProcedure(dStorageProcedure, tr.Connection, true);
             command.Parameters.AddWithValue("@LabelCode", Code);
-            string cmdStr = procedure.CommandText;
-            command.CommandText = cmdStr;
+            command.CommandText = procedure.CommandText;
             command.ExecuteNonQuery();
             return true;
         }
@@ -93,8 +92,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 
                 command.Parameters.AddWithValue("@Code", code);
                 command.Parameters.AddWithValue("@LabelCode", labelCode);
-                string cmdStr = procedure.CommandText;
-                command.CommandText = cmdStr;
+                command.CommandText = procedure.CommandText;
                 command.ExecuteNonQuery();
                 return true;
             }
@@ -132,8 +130,7 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
                 command.CommandType = CommandType.Text;
 
                 command.Parameters.AddWithValue("@LabelCode", labelCode);
-                string cmdStr = procedure.CommandText;
-                command.CommandText = cmdStr;
+                command.CommandText = procedure.CommandText;
 
                 DataSet ds = new DataSet();
                 SQLiteDataAdapter adapter = new SQLiteDataAdapter(command);
