@@ -50,13 +50,16 @@ namespace Galvitix.LabelManagement.Tests
         [Fact]
         public void CreatesLabelWithAccessoryColumnsAndSequenceSpec()
         {
-            new LabelBll().AddLabel(NewLabel("L'5", 5), "admin");
+            Label added = NewLabel("L'5", 5);
+            added.SequenceItem.OriginSequenceNo = "A'01";
+            new LabelBll().AddLabel(added, "admin");
+            Assert.Equal(0, OpenDataBaseHandles());
 
             Label label = new LabelBll().GetLabelByLabelCode("L'5").Single();
             Assert.Equal("标签L'5", label.Name);
             Assert.Equal("admin", label.EntryAccount);
             Assert.Equal(50.5m, label.LabelAccessoryItem.LabelWidth);
-            Assert.Equal("A001", label.SequenceItem.OriginSequenceNo);
+            Assert.Equal("A'01", label.SequenceItem.OriginSequenceNo);
             Assert.Equal(new[] { "SN", "PN" }, new GeneralSpecBll().GetGeneralSpecByLabelCode("L'5").Select(c => c.Code));
         }
 
@@ -85,13 +88,14 @@ namespace Galvitix.LabelManagement.Tests
             label.Name = "新名称";
             label.LabelAccessoryItem.Color = "红";
             label.ColumnList.RemoveAt(0);
-            label.SequenceItem.OriginSequenceNo = "B100";
+            label.SequenceItem.OriginSequenceNo = "B'10";
             bll.EditLabelWithRemark(label, "editor", "改'版");
+            Assert.Equal(0, OpenDataBaseHandles());
 
             Label edited = bll.GetLabelByLabelCode("L'3").Single();
             Assert.Equal("新名称", edited.Name);
             Assert.Equal("红", edited.LabelAccessoryItem.Color);
-            Assert.Equal("B100", edited.SequenceItem.OriginSequenceNo);
+            Assert.Equal("B'10", edited.SequenceItem.OriginSequenceNo);
             Assert.Equal(new[] { "PN" }, new GeneralSpecBll().GetGeneralSpecByLabelCode("L'3").Select(c => c.Code));
             LabelLog log = new LabelLogBll().GetLabelLogByConditions("L'3").Single();
             Assert.Equal("修改 改'版 editor", log.Status + " " + log.Remark + " " + log.EntryAccount);

@@ -1,6 +1,8 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Web;
 using System.Web.Hosting;
 using Galvitix.LabelManagement.DL.Model;
@@ -78,13 +80,34 @@ namespace Galvitix.LabelManagement.Tests
         private static void Execute(string connectionString, string sql)
         {
             using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = conn.CreateCommand())
             {
                 conn.Open();
-                SQLiteCommand cmd = conn.CreateCommand();
                 cmd.CommandText = sql;
                 cmd.ExecuteNonQuery();
             }
         }
+
+        /// <summary>
+        /// 本进程仍打开着的主数据库文件句柄数（读Linux的/proc/self/fd）：未释放的命令使关闭的连接留着句柄。
+        /// </summary>
+        protected static int OpenDataBaseHandles()
+        {
+            int count = 0;
+            byte[] target = new byte[4096];
+            foreach (string fd in Directory.GetFiles("/proc/self/fd"))
+            {
+                int length = readlink(fd, target, target.Length);
+                if (length > 0 && Encoding.UTF8.GetString(target, 0, length).EndsWith("/LabelDB.db"))
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        [DllImport("libc")]
+        private static extern int readlink(string path, byte[] buffer, int size);
 
         /// <summary>
         /// 新建一个标签对象：类型1带栏位，类型2带流水号规则，类型3、5两者都带。

@@ -22,15 +22,16 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
         /// <returns></returns>
         public bool AddGeneralSpec(string Code, string ColumnString, SQLiteTransaction tr, string account)
         {
-            SQLiteCommand command = tr.Connection.CreateCommand();
-
-            string storageProcedure = "cGeneralSpec";
-            StorageProcedure procedure = SQLiteHelper.GetStorageProcedure(storageProcedure, tr.Connection, true);
-            command.Parameters.AddWithValue("@LabelCode", Code);
-            command.Parameters.AddWithValue("@EntryAccount", account);
-            string cmdStr = string.Format(procedure.CommandText, ColumnString);
-            command.CommandText = cmdStr;
-            command.ExecuteNonQuery();
+            using (SQLiteCommand command = tr.Connection.CreateCommand())
+            {
+                string storageProcedure = "cGeneralSpec";
+                StorageProcedure procedure = SQLiteHelper.GetStorageProcedure(storageProcedure, tr.Connection, true);
+                command.Parameters.AddWithValue("@LabelCode", Code);
+                command.Parameters.AddWithValue("@EntryAccount", account);
+                string cmdStr = string.Format(procedure.CommandText, ColumnString);
+                command.CommandText = cmdStr;
+                command.ExecuteNonQuery();
+            }
             return true;
         }
 
@@ -61,13 +62,14 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
         /// <returns></returns>
         public bool DeleteAllGeneralSpec(string Code, SQLiteTransaction tr,string account)
         {
-            SQLiteCommand command = tr.Connection.CreateCommand();
-
-            string dStorageProcedure = "dAllGeneralSpec";
-            StorageProcedure procedure = SQLiteHelper.GetStorageProcedure(dStorageProcedure, tr.Connection, true);
-            command.Parameters.AddWithValue("@LabelCode", Code);
-            command.CommandText = procedure.CommandText;
-            command.ExecuteNonQuery();
+            using (SQLiteCommand command = tr.Connection.CreateCommand())
+            {
+                string dStorageProcedure = "dAllGeneralSpec";
+                StorageProcedure procedure = SQLiteHelper.GetStorageProcedure(dStorageProcedure, tr.Connection, true);
+                command.Parameters.AddWithValue("@LabelCode", Code);
+                command.CommandText = procedure.CommandText;
+                command.ExecuteNonQuery();
+            }
             return true;
         }
 

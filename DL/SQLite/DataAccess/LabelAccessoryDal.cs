@@ -13,20 +13,22 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "cLabelAccessory";
             StorageProcedure cLabelAccessory = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            SQLiteCommand cmd = tr.Connection.CreateCommand();
-            cmd.CommandType = System.Data.CommandType.Text;
+            using (SQLiteCommand cmd = tr.Connection.CreateCommand())
+            {
+                cmd.CommandType = System.Data.CommandType.Text;
 
-            cmd.Parameters.AddWithValue("@LabelCode", labelCode);
-            cmd.Parameters.AddWithValue("@LabelWidth", item.LabelWidth);
-            cmd.Parameters.AddWithValue("@LabelHeight", item.LabelHeight);
-            cmd.Parameters.AddWithValue("@Material", item.Material);
-            cmd.Parameters.AddWithValue("@Color", item.Color);
-            cmd.Parameters.AddWithValue("@CustomerNo", item.CustomerNo);
-            cmd.Parameters.AddWithValue("@CustomerType", item.CustomerType);
-            cmd.Parameters.AddWithValue("@CustomerRemark", item.CustomerRemark);
+                cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+                cmd.Parameters.AddWithValue("@LabelWidth", item.LabelWidth);
+                cmd.Parameters.AddWithValue("@LabelHeight", item.LabelHeight);
+                cmd.Parameters.AddWithValue("@Material", item.Material);
+                cmd.Parameters.AddWithValue("@Color", item.Color);
+                cmd.Parameters.AddWithValue("@CustomerNo", item.CustomerNo);
+                cmd.Parameters.AddWithValue("@CustomerType", item.CustomerType);
+                cmd.Parameters.AddWithValue("@CustomerRemark", item.CustomerRemark);
 
-            cmd.CommandText = cLabelAccessory.CommandText;
-            cmd.ExecuteNonQuery();
+                cmd.CommandText = cLabelAccessory.CommandText;
+                cmd.ExecuteNonQuery();
+            }
         }
 
         public void UpdateLabelAccessory(string labelCode, LabelAccessory item, SQLiteTransaction tr)
@@ -34,20 +36,22 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
             string strSpName = "uLabelAccessory";
             StorageProcedure uLabelAccessory = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            SQLiteCommand cmd = tr.Connection.CreateCommand();
-            cmd.CommandType = System.Data.CommandType.Text;
+            using (SQLiteCommand cmd = tr.Connection.CreateCommand())
+            {
+                cmd.CommandType = System.Data.CommandType.Text;
 
-            cmd.Parameters.AddWithValue("@LabelCode", labelCode);
-            cmd.Parameters.AddWithValue("@LabelWidth", item.LabelWidth);
-            cmd.Parameters.AddWithValue("@LabelHeight", item.LabelHeight);
-            cmd.Parameters.AddWithValue("@Material", item.Material);
-            cmd.Parameters.AddWithValue("@Color", item.Color);
-            cmd.Parameters.AddWithValue("@CustomerNo", item.CustomerNo);
-            cmd.Parameters.AddWithValue("@CustomerType", item.CustomerType);
-            cmd.Parameters.AddWithValue("@CustomerRemark", item.CustomerRemark);
+                cmd.Parameters.AddWithValue("@LabelCode", labelCode);
+                cmd.Parameters.AddWithValue("@LabelWidth", item.LabelWidth);
+                cmd.Parameters.AddWithValue("@LabelHeight", item.LabelHeight);
+                cmd.Parameters.AddWithValue("@Material", item.Material);
+                cmd.Parameters.AddWithValue("@Color", item.Color);
+                cmd.Parameters.AddWithValue("@CustomerNo", item.CustomerNo);
+                cmd.Parameters.AddWithValue("@CustomerType", item.CustomerType);
+                cmd.Parameters.AddWithValue("@CustomerRemark", item.CustomerRemark);
 
-            cmd.CommandText = uLabelAccessory.CommandText;
-            cmd.ExecuteNonQuery();
+                cmd.CommandText = uLabelAccessory.CommandText;
+                cmd.ExecuteNonQuery();
+            }
         }
 
         public void DeleteLabelAccessory(string labelCode, SQLiteTransaction tr)

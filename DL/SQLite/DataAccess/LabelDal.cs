@@ -17,22 +17,23 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
         /// <param name="tr"></param>
         public void AddLabel(Label item, SQLiteTransaction tr, string account)
         {
-            SQLiteCommand cmd = tr.Connection.CreateCommand();
+            using (SQLiteCommand cmd = tr.Connection.CreateCommand())
+            {
+                string strSpName = "cLabel";
+                StorageProcedure cLabel = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string strSpName = "cLabel";
-            StorageProcedure cLabel = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
-
-            cmd.Parameters.AddWithValue("@CategoryID", item.Category.Id);
-            cmd.Parameters.AddWithValue("@Code", item.Code);
-            cmd.Parameters.AddWithValue("@Name", item.Name);
-            cmd.Parameters.AddWithValue("@LabelTypeID", item.LabelTypeID);
-            cmd.Parameters.AddWithValue("@EntryAccount", account);
-            cmd.Parameters.AddWithValue("@DefaultPrinter", item.DefaultPrinter);
-            cmd.Parameters.AddWithValue("@DepartmentID", item.DepartmentID);
-            cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(item.Effectiveness, 1));
-            cmd.Parameters.AddWithValue("@FileName", item.FileName);
-            cmd.CommandText = cLabel.CommandText;
-            cmd.ExecuteNonQuery();
+                cmd.Parameters.AddWithValue("@CategoryID", item.Category.Id);
+                cmd.Parameters.AddWithValue("@Code", item.Code);
+                cmd.Parameters.AddWithValue("@Name", item.Name);
+                cmd.Parameters.AddWithValue("@LabelTypeID", item.LabelTypeID);
+                cmd.Parameters.AddWithValue("@EntryAccount", account);
+                cmd.Parameters.AddWithValue("@DefaultPrinter", item.DefaultPrinter);
+                cmd.Parameters.AddWithValue("@DepartmentID", item.DepartmentID);
+                cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(item.Effectiveness, 1));
+                cmd.Parameters.AddWithValue("@FileName", item.FileName);
+                cmd.CommandText = cLabel.CommandText;
+                cmd.ExecuteNonQuery();
+            }
         }
 
         /// <summary>
@@ -43,21 +44,22 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
         public bool EditLabel(Label item, SQLiteTransaction tr, string account)
         {
             bool ret = false;
-            SQLiteCommand cmd = tr.Connection.CreateCommand();
+            using (SQLiteCommand cmd = tr.Connection.CreateCommand())
+            {
+                string strSpName = "uLabelByLabelCode";
+                StorageProcedure uLabel = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string strSpName = "uLabelByLabelCode";
-            StorageProcedure uLabel = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
-
-            cmd.Parameters.AddWithValue("@CategoryID", item.Category.Id);
-            cmd.Parameters.AddWithValue("@Code", item.Code);
-            cmd.Parameters.AddWithValue("@Name", item.Name);
-            cmd.Parameters.AddWithValue("@LabelTypeID", item.LabelTypeID);
-            cmd.Parameters.AddWithValue("@DefaultPrinter", item.DefaultPrinter);
-            cmd.Parameters.AddWithValue("@DepartmentID", item.DepartmentID);
-            cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(item.Effectiveness, 1));
-            cmd.Parameters.AddWithValue("@FileName", item.FileName);
-            cmd.CommandText = uLabel.CommandText;
-            cmd.ExecuteNonQuery();
+                cmd.Parameters.AddWithValue("@CategoryID", item.Category.Id);
+                cmd.Parameters.AddWithValue("@Code", item.Code);
+                cmd.Parameters.AddWithValue("@Name", item.Name);
+                cmd.Parameters.AddWithValue("@LabelTypeID", item.LabelTypeID);
+                cmd.Parameters.AddWithValue("@DefaultPrinter", item.DefaultPrinter);
+                cmd.Parameters.AddWithValue("@DepartmentID", item.DepartmentID);
+                cmd.Parameters.AddWithValue("@Effectiveness", Utility.GetOracleNumberByBool(item.Effectiveness, 1));
+                cmd.Parameters.AddWithValue("@FileName", item.FileName);
+                cmd.CommandText = uLabel.CommandText;
+                cmd.ExecuteNonQuery();
+            }
 
             ret = true;
 

@@ -102,18 +102,19 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
 
         public void AddLabelLog(LabelLog item, SQLiteTransaction tr)
         {
-            SQLiteCommand cmd = tr.Connection.CreateCommand();
+            using (SQLiteCommand cmd = tr.Connection.CreateCommand())
+            {
+                string strSpName = "cLabelLog";
+                StorageProcedure cLabelLog = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
 
-            string strSpName = "cLabelLog";
-            StorageProcedure cLabelLog = SQLiteHelper.GetStorageProcedure(strSpName, tr.Connection, true);
+                cmd.Parameters.AddWithValue("@LabelCode", item.LabelCode);
+                cmd.Parameters.AddWithValue("@Remark", item.Remark);
+                cmd.Parameters.AddWithValue("@EntryAccount", item.EntryAccount);
+                cmd.Parameters.AddWithValue("@Status", item.Status);
+                cmd.CommandText = cLabelLog.CommandText;
 
-            cmd.Parameters.AddWithValue("@LabelCode", item.LabelCode);
-            cmd.Parameters.AddWithValue("@Remark", item.Remark);
-            cmd.Parameters.AddWithValue("@EntryAccount", item.EntryAccount);
-            cmd.Parameters.AddWithValue("@Status", item.Status);
-            cmd.CommandText = cLabelLog.CommandText;
-
-            cmd.ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
+            }
         }
 
         public void DeleteLabelLog(string labelCode, SQLiteTransaction tr)

@@ -27,19 +27,21 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
         /// <returns></returns>
         public bool AddSequenceSpec(string Code,SequenceSpec spec,SQLiteTransaction tr,string account)
         {
-            SQLiteCommand command = tr.Connection.CreateCommand();
-            string storageProcedureName = "cSequenceSpec";
-            StorageProcedure storageProcedure = SQLiteHelper.GetStorageProcedure(storageProcedureName, tr.Connection, true);
-            string sql = string.Format(storageProcedure.CommandText, 
-            EscapeSqlText(Code),
-            spec.OriginSequenceNo,
-            spec.StartIndex,
-            spec.EndIndex,
-            Utility.GetEnglishTimeType(spec.TimeType),
-            EscapeSqlText(account),
-            Util.Utility.GetOracleNumberByBool(spec.UseSysSequenceNo,1));
-            command.CommandText = sql;
-            command.ExecuteNonQuery();
+            using (SQLiteCommand command = tr.Connection.CreateCommand())
+            {
+                string storageProcedureName = "cSequenceSpec";
+                StorageProcedure storageProcedure = SQLiteHelper.GetStorageProcedure(storageProcedureName, tr.Connection, true);
+                string sql = string.Format(storageProcedure.CommandText, 
+                EscapeSqlText(Code),
+                EscapeSqlText(spec.OriginSequenceNo),
+                spec.StartIndex,
+                spec.EndIndex,
+                Utility.GetEnglishTimeType(spec.TimeType),
+                EscapeSqlText(account),
+                Util.Utility.GetOracleNumberByBool(spec.UseSysSequenceNo,1));
+                command.CommandText = sql;
+                command.ExecuteNonQuery();
+            }
             return true;
         }
         /// <summary>
@@ -49,19 +51,21 @@ namespace Galvitix.LabelManagement.DL.SQLite.DataAccess
         /// <returns></returns>
         public bool EditSequenceSpec(string Code, SequenceSpec spec, SQLiteTransaction tr, string account)
         {
-            SQLiteCommand command = tr.Connection.CreateCommand();
-            string storageProcedureName = "uSequenceSpec";
-            StorageProcedure storageProcedure = SQLiteHelper.GetStorageProcedure(storageProcedureName, tr.Connection, true);
-            string sql = string.Format(storageProcedure.CommandText, 
-            EscapeSqlText(Code),
-            spec.OriginSequenceNo,
-            spec.StartIndex,
-            spec.EndIndex,
-            Utility.GetEnglishTimeType(spec.TimeType),
-            EscapeSqlText(account),
-            Util.Utility.GetOracleNumberByBool(spec.UseSysSequenceNo,1));
-            command.CommandText = sql;
-            command.ExecuteNonQuery();
+            using (SQLiteCommand command = tr.Connection.CreateCommand())
+            {
+                string storageProcedureName = "uSequenceSpec";
+                StorageProcedure storageProcedure = SQLiteHelper.GetStorageProcedure(storageProcedureName, tr.Connection, true);
+                string sql = string.Format(storageProcedure.CommandText, 
+                EscapeSqlText(Code),
+                EscapeSqlText(spec.OriginSequenceNo),
+                spec.StartIndex,
+                spec.EndIndex,
+                Utility.GetEnglishTimeType(spec.TimeType),
+                EscapeSqlText(account),
+                Util.Utility.GetOracleNumberByBool(spec.UseSysSequenceNo,1));
+                command.CommandText = sql;
+                command.ExecuteNonQuery();
+            }
             return true;
         }
     }
